@@ -6,6 +6,7 @@ using System.ServiceModel;
 using System.ServiceModel.Web;
 using System.Text;
 using System.Collections;
+using System.Configuration;
 using System.Web.Script.Serialization;
 
 namespace PolInsured_Wrapper
@@ -14,7 +15,7 @@ namespace PolInsured_Wrapper
     {
         public Pol_Response GetData(string id)
         {
-            string strRequestPath = "https://healthcore.example/HealthCore/PolicyInsured/" + Uri.EscapeDataString(id ?? string.Empty) + "/null";
+            string strRequestPath = ConfigurationManager.AppSettings["HealthCoreUrl"] + Uri.EscapeDataString(id ?? string.Empty) + "/null";
             DAL objDAL = new DAL();
             Hashtable param = new Hashtable();
             param.Clear();
@@ -128,5 +129,32 @@ namespace PolInsured_Wrapper
         public string smPhoneNo { get; set; }
         public string smEmail { get; set; }
         public string Policy_Expired { get; set; }
+    }
+    public class HomeAddress
+    {
+        public string Address1 { get; set; }
+        public string Address2 { get; set; }
+        public string City { get; set; }
+        public string State { get; set; }
+        public string Pincode { get; set; }
+        public string Country { get; set; }
+    }
+    public class MailingAddress
+    {
+        public string Address1 { get; set; }
+        public string Address2 { get; set; }
+        public string City { get; set; }
+        public string State { get; set; }
+        public string Pincode { get; set; }
+        public string Country { get; set; }
+    }
+    public class InsuredDetail
+    {
+        public string InsuredName { get; set; }
+        public string DateOfBirth { get; set; }
+        public string Gender { get; set; }
+        public string Relationship { get; set; }
+        public string Age { get; set; }
+        public string SumInsured { get; set; }
     }
 }
