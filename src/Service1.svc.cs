@@ -49,6 +49,7 @@ namespace PolInsured_Wrapper
                 HttpWebResponse webResponse = (HttpWebResponse)request.GetResponse();
                 int _ = (int)webResponse.StatusCode;
                 responseXML = new StreamReader(webResponse.GetResponseStream(), Encoding.UTF8).ReadToEnd();
+                webResponse.Close();
             }
             catch (Exception ex2)
             {
