@@ -23,11 +23,17 @@ namespace PolInsured_Wrapper
             param.Add("@RequestMessage", string.Empty);
             int id_ = objDAL.execute_sprc_with_return("sp_TPA_InsertServiceLog", param);
             string responseMessage = string.Empty;
-            callGetApi(strRequestPath, ref responseMessage);
+            bool success = callGetApi(strRequestPath, ref responseMessage);
             param.Clear();
             param.Add("@Id", id_);
             param.Add("@ResMessage", responseMessage);
             objDAL.execute_sprc("SP_UpdateLogs", param);
+            if (!success)
+            {
+                WebOperationContext.Current.OutgoingResponse.StatusCode = HttpStatusCode.BadGateway;
+                WebOperationContext.Current.OutgoingResponse.StatusDescription = responseMessage;
+                return null;
+            }
 
             Pol_Response val = new Pol_Response();
 
