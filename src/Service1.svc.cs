@@ -52,10 +52,11 @@ namespace PolInsured_Wrapper
                 request.ProtocolVersion = HttpVersion.Version11;
                 request.ContentType = "application/json";
                 request.Timeout = 300000;
-                HttpWebResponse webResponse = (HttpWebResponse)request.GetResponse();
-                int _ = (int)webResponse.StatusCode;
-                responseXML = new StreamReader(webResponse.GetResponseStream(), Encoding.UTF8).ReadToEnd();
-                webResponse.Close();
+                using (HttpWebResponse webResponse = (HttpWebResponse)request.GetResponse())
+                {
+                    int _ = (int)webResponse.StatusCode;
+                    responseXML = new StreamReader(webResponse.GetResponseStream(), Encoding.UTF8).ReadToEnd();
+                }
             }
             catch (Exception ex2)
             {
