@@ -18,7 +18,6 @@ namespace PolInsured_Wrapper
             string strRequestPath = ConfigurationManager.AppSettings["HealthCoreUrl"] + Uri.EscapeDataString(id ?? string.Empty) + "/null";
             DAL objDAL = new DAL();
             Hashtable param = new Hashtable();
-            param.Clear();
             param.Add("@RequestUri", "https://esb.example/PolInsured_Wrapper/Service1.svc/PolicyNumber?value=" + id);
             param.Add("@RequestMessage", string.Empty);
             int id_ = objDAL.execute_sprc_with_return("sp_TPA_InsertServiceLog", param);
@@ -35,11 +34,8 @@ namespace PolInsured_Wrapper
                 return null;
             }
 
-            Pol_Response val = new Pol_Response();
-
             JavaScriptSerializer js = new JavaScriptSerializer();
-            val = js.Deserialize<Pol_Response>(responseMessage);
-            return val;
+            return js.Deserialize<Pol_Response>(responseMessage);
         }
 
         public bool callGetApi(string url, ref string responseXML)
@@ -54,7 +50,6 @@ namespace PolInsured_Wrapper
                 request.Timeout = 300000;
                 using (HttpWebResponse webResponse = (HttpWebResponse)request.GetResponse())
                 {
-                    int _ = (int)webResponse.StatusCode;
                     responseXML = new StreamReader(webResponse.GetResponseStream(), Encoding.UTF8).ReadToEnd();
                 }
             }
