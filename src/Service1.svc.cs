@@ -20,11 +20,11 @@ namespace PolInsured_Wrapper
             Hashtable param = new Hashtable();
             param.Add("@RequestUri", "https://esb.example/PolInsured_Wrapper/Service1.svc/PolicyNumber?value=" + id);
             param.Add("@RequestMessage", string.Empty);
-            int id_ = objDAL.execute_sprc_with_return("sp_TPA_InsertServiceLog", param);
+            int logId = objDAL.execute_sprc_with_return("sp_TPA_InsertServiceLog", param);
             string responseMessage = string.Empty;
             bool success = callGetApi(strRequestPath, ref responseMessage);
             param.Clear();
-            param.Add("@Id", id_);
+            param.Add("@Id", logId);
             param.Add("@ResMessage", responseMessage);
             objDAL.execute_sprc("SP_UpdateLogs", param);
             if (!success)
@@ -38,7 +38,7 @@ namespace PolInsured_Wrapper
             return js.Deserialize<Pol_Response>(responseMessage);
         }
 
-        public bool callGetApi(string url, ref string responseXML)
+        public bool callGetApi(string url, ref string responseMessage)
         {
             try
             {
@@ -50,12 +50,12 @@ namespace PolInsured_Wrapper
                 request.Timeout = 300000;
                 using (HttpWebResponse webResponse = (HttpWebResponse)request.GetResponse())
                 {
-                    responseXML = new StreamReader(webResponse.GetResponseStream(), Encoding.UTF8).ReadToEnd();
+                    responseMessage = new StreamReader(webResponse.GetResponseStream(), Encoding.UTF8).ReadToEnd();
                 }
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                responseXML = ex2.Message;
+                responseMessage = ex.Message;
                 return false;
             }
             return true;
